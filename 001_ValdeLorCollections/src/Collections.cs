@@ -99,7 +99,7 @@ namespace ValdeLor.Collections
 		/// </summary>
 		public Collection Invoke(string name)
 		{
-			return Invoke(name, null, null);
+			return Invoke(name, null, Type.EmptyTypes);
 		}
 
 		/// <summary>
@@ -148,10 +148,12 @@ namespace ValdeLor.Collections
 						MethodInfo method = null;
 						try
 						{
-							// Type.GetMethod throws AmbiguousMatchException when the name is
-							// overloaded. That exception is rethrown here with the method and
-							// class names.
-							method = o.GetType().GetMethod(name);
+							// The method is looked up by name, and by types when they are given.
+							// Type.GetMethod throws AmbiguousMatchException when the name alone is
+							// overloaded, and returns null when nothing fits; both are rethrown here
+							// with the method and class names.
+							method = types == null ? o.GetType().GetMethod(name) : o.GetType().GetMethod(name, types);
+							if (method == null) throw new MissingMethodException();
 						}
 						catch (Exception) 
 						{
@@ -682,8 +684,12 @@ namespace ValdeLor.Collections
 
 		public override IEnumerator GetEnumerator()
 		{
-			// count duplicates, so return a key enumerator instead
-			return _hashtable.Keys.GetEnumerator();
+			// each element is given as often as it occurs
+			ArrayList all = new ArrayList();
+			foreach (DictionaryEntry e in _hashtable)
+				for (int i = 0; i < (int)e.Value; i++)
+					all.Add(e.Key);
+			return all.GetEnumerator();
 		}
 	}
 

@@ -114,6 +114,7 @@ namespace RoseAddIn
 		// loaded.
 		public virtual void  OnAppInit(System.Object roseApplication)
 		{
+			_rose = roseApplication;
 			MessageBox.Show("appinit");
 		}
 
@@ -237,6 +238,13 @@ namespace RoseAddIn
 			return WinSecurityService.DEFAULT_SECURITY_ID;
 		}
 		
+		// This is externally visible
+		public virtual void  onKeyboardMouseCallback(int code, int key)
+		{
+			MBase factory = MElement._mbase;
+			factory.notify("Rational Rose", code, key.ToString(), _rose);
+		}
+
 		// This is externally visible
 		public virtual void  onShutdownCallback()
 		{
