@@ -1,7 +1,6 @@
 // Stands in for Rose: loads the add-in as Rose does, then passes on a user's commands from
 // standard input, one a line, as Rose's events and menu commands.
 using System;
-using RoseAddIn;
 using UML13;
 
 namespace RoseHost
