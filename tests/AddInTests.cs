@@ -129,6 +129,8 @@ namespace Tests
 			roseApp.CurrentModel = new RoseModel(new string[] { "Invoice" });
 			app.cache(roseApp);
 			Assert.True(new Set(new object[] { "Invoice" }).Equals(MElement._mbase.Invoke("ToString")));
+			RoseAddIn.Application._rose = rose;
+			Assert.ThrowsAny<MissingMemberException>(() => app.cache(rose));
 			Assert.True(MElement._mbase.Lock(0));
 			MElement._mbase.Unlock();
 		}

@@ -54,6 +54,16 @@ namespace Tests
 			Assert.True(b.RetainAll(new Set(new object[] { "a" })));
 			Assert.True(new Bag(new object[] { "a" }).Equals(b));
 			Assert.False(new Bag(new object[] { "b" }).Equals(b));
+			Assert.False(new Bag(new object[] { "a", "a", "b" }).Equals(new Bag(new object[] { "a", "b", "b" })));
+			Bag r = new Bag(new object[] { "a", "b", "b" });
+			Assert.True(r.RetainAll(new Set(new object[] { "a" })));
+			Assert.Equal("[a]", r.ToString());
+			Assert.False(r.Insert(null));
+			Assert.Equal("[a]", new Bag(new Sequence(new object[] { "a", null })).ToString());
+			Sequence nulls = new Sequence(new object[] { null });
+			Assert.False(r.ContainsAll(nulls));
+			Assert.False(r.RemoveAll(nulls));
+			Assert.Equal(0, r.Count(null));
 		}
 
 		[Fact]
@@ -76,6 +86,10 @@ namespace Tests
 			Assert.True(new Set(new object[] { 2 }).Equals(s.Excluding(1)));
 			Assert.True(s.Equals(s.Including(null)));
 			Assert.Equal(2, s.Size());
+			Sequence withNull = new Sequence(new object[] { null, 3 });
+			Assert.True(new Set(new object[] { 3 }).Equals(withNull.ToSet()));
+			Assert.True(new Set(new object[] { 1, 2, 3 }).Equals(s.Union(withNull)));
+			Assert.False(s.ContainsAll(withNull));
 		}
 
 		[Fact]
@@ -91,7 +105,12 @@ namespace Tests
 			Sequence nested = new Sequence(new object[] { "x", new Sequence(new object[] { "y", null }) });
 			Assert.Equal("[x,[y,null]]", nested.ToString());
 			Assert.Equal("(x;(y;null))", nested.ToString("(", ";", ")"));
-			Sequence mixed = new Sequence(new object[] { "x", 1, "y", 2.0 });
+			Sequence mixed = new Sequence(new object[] { "x", 1, null, "y", 2.0 });
+			Assert.True(new Sequence(new object[] { null, "a" }).Equals(new Sequence(new object[] { null, "a" })));
+			Assert.False(new Sequence(new object[] { null, "a" }).Equals(new Sequence(new object[] { "a", null })));
+			Assert.Equal(1, new Set(new object[] { new Sequence(new object[] { "a" }), new Sequence(new object[] { "a" }) }).Size());
+			Assert.Equal(1, new Set(new object[] { new Set(new object[] { 1, 2 }), new Set(new object[] { 2, 1 }) }).Size());
+			Assert.Equal(1, new Set(new object[] { new Bag(new object[] { 1, 1 }), new Bag(new object[] { 1, 1 }) }).Size());
 			Assert.Equal("[x,y]", mixed.GetTypedLiterals(typeof(string)).ToString());
 			Assert.Equal("b", s.Any());
 			Assert.Contains(new Bag(new object[] { "a", "b" }).Any(), new object[] { "a", "b" });
@@ -114,6 +133,8 @@ namespace Tests
 			Assert.IsType<Bag>(new Bag(new object[] { "a" }).Invoke("ToUpper"));
 			Set nested = new Set(new object[] { "a", new Set(new object[] { "b", "A" }) });
 			Assert.True(new Set(new object[] { "A", "B" }).Equals(nested.Invoke("ToUpper")));
+			Assert.True(new Set(new object[] { "A" }).Equals(new Set(new object[] { new Sequence(new object[] { "a" }) }).Invoke("ToUpper")));
+			Assert.Equal("[[A]]", new Sequence(new object[] { new Set(new object[] { "a" }) }).Invoke("ToUpper").ToString());
 			Assert.True(new Set(new object[] { "x", "y" }).Equals(new Set(new object[] { new Part(), new Part() }).Invoke("Names")));
 			Assert.Equal(1, new Sequence(new object[] { new Part() }).Invoke("Names").Size());
 			Assert.True(new Sequence(new object[] { new Part() }).Invoke("Nothing").IsEmpty());

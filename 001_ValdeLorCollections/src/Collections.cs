@@ -131,17 +131,16 @@ namespace ValdeLor.Collections
 				if (o != null)
 				{
 					// For a Set receiver, the results from nested collections are unioned into one
-					// flat Set. Any other receiver inserts each nested result as a single element,
-					// and its nested elements must be Sequences for the cast to succeed.
+					// flat Set. Any other receiver inserts each nested result as a single element.
 					if (o is Collection)
 					{
 						// in OCL only Sets and Sequences are nested
 						// Bags do not nest - the Role::placeholders association is a Set
 						// structural equality is not required, so don't call Collection.Equals
 						if (this is Set)
-							result = ((Set)result).Union((Set)((Set)o).Invoke(name, parameters, types));
+							result = ((Set)result).Union(((Collection)o).Invoke(name, parameters, types));
 						else
-							result.Insert(((Sequence)o).Invoke(name, parameters, types));
+							result.Insert(((Collection)o).Invoke(name, parameters, types));
 					}
 					else
 					{
@@ -216,8 +215,8 @@ namespace ValdeLor.Collections
 			foreach (object o in this)
 			{
 				// IsAssignableFrom also accepts subclasses and implementations of aType, not just
-				// exact matches.
-				if (aType.IsAssignableFrom (o.GetType ())) // remember string is a primitive class type
+				// exact matches. A null element is of no type.
+				if (o != null && aType.IsAssignableFrom (o.GetType ())) // remember string is a primitive class type
 				{
 					c.Insert (o);
 				}
@@ -297,14 +296,18 @@ namespace ValdeLor.Collections
 			IEnumerator other = ((Sequence)o).GetEnumerator();
 			while (me.MoveNext() && other.MoveNext())
 			{
-				if (!me.Current.Equals(other.Current)) return false;
+				if (!Object.Equals(me.Current, other.Current)) return false;
 			}
 			return !me.MoveNext() && !other.MoveNext();
 		}
 
 		public override int GetHashCode()
 		{
-			return _arrayList.GetHashCode();
+			// equal Sequences hash alike: the element hashes in order
+			int hash = 0;
+			foreach (object o in _arrayList)
+				hash = hash * 31 + (o == null ? 0 : o.GetHashCode());
+			return hash;
 		}
 
 		public override int Size()
@@ -471,7 +474,7 @@ namespace ValdeLor.Collections
 		{
 			int c = 0;
 			foreach (object obj in _arrayList)
-				if (o.Equals(obj))
+				if (Object.Equals(o, obj))
 					c++;
 			return c;
 		}
@@ -549,19 +552,25 @@ namespace ValdeLor.Collections
 		}
 
 		/// <summary>
-		/// This compares the total sizes and checks that every element of o is present.
+		/// This compares the total sizes and checks that every element of o occurs as often here.
 		/// </summary>
 		public override bool Equals(object o)
 		{
 			if (o == null) return false;
 			if (!(o is Bag)) return false;
 			if (((Bag)o).Size() != Size()) return false;
-			return ContainsAll((Bag)o);
+			foreach (DictionaryEntry e in ((Bag)o)._hashtable)
+				if (Count(e.Key) != (int)e.Value) return false;
+			return true;
 		}
 
 		public override int GetHashCode()
 		{
-			return _hashtable.GetHashCode();
+			// equal Bags hash alike: each element's hash as often as it occurs
+			int hash = 0;
+			foreach (DictionaryEntry e in _hashtable)
+				hash += e.Key.GetHashCode() * (int)e.Value;
+			return hash;
 		}
 
 		public override int Size()
@@ -576,6 +585,7 @@ namespace ValdeLor.Collections
 
 		public int Count(object o)
 		{
+			if (o == null) return 0;
 			object c = _hashtable[o];
 			int count = 0;
 			if (c != null) count = (int)c;
@@ -584,6 +594,7 @@ namespace ValdeLor.Collections
 
 		public override bool Contains (object o)
 		{
+			if (o == null) return false;
 			object c = _hashtable[o];
 			int count = 0;
 			if (c != null) count = (int)c;
@@ -592,6 +603,8 @@ namespace ValdeLor.Collections
 
 		public override bool Insert (object o)
 		{
+			// Hashtable rejects null keys, so a Bag refuses null as a Set does.
+			if (o == null) return false;
 			object c = _hashtable[o];
 			int count = 0;
 			if (c != null) count = (int)c;
@@ -603,6 +616,7 @@ namespace ValdeLor.Collections
 
 		public override bool Remove (object o)
 		{
+			if (o == null) return false;
 			object c = _hashtable[o];
 			int count = 0;
 			if (c != null) count = (int)c;
@@ -650,8 +664,8 @@ namespace ValdeLor.Collections
 		}
 
 		/// <summary>
-		/// The keys are copied into a Set before removing. Each absent element loses only one
-		/// occurrence per call.
+		/// The keys are copied into a Set before removing. Each absent element loses all its
+		/// occurrences.
 		/// </summary>
 		public override bool RetainAll (Collection c)
 		{
@@ -660,7 +674,7 @@ namespace ValdeLor.Collections
 			{
 				if (!c.Contains(o))
 				{
-					if (Remove(o)) result = true;
+					while (Remove(o)) result = true;
 				}
 			}
 			return result;
@@ -763,7 +777,8 @@ namespace ValdeLor.Collections
 			_hashtable = new Hashtable();
 			foreach (object o in c)
 			{
-				_hashtable[o] = o;
+				if (o != null)
+					_hashtable[o] = o;
 			}
 		}
 
@@ -802,7 +817,11 @@ namespace ValdeLor.Collections
 
 		public override int GetHashCode()
 		{
-			return _hashtable.GetHashCode();
+			// equal Sets hash alike: the sum of the element hashes, in any order
+			int hash = 0;
+			foreach (object o in _hashtable.Keys)
+				hash += o.GetHashCode();
+			return hash;
 		}
 
 		public override int Size()
@@ -845,7 +864,7 @@ namespace ValdeLor.Collections
 			if (c == null) return false;
 			foreach (object o in c)
 			{
-				if (!_hashtable.Contains(o))
+				if (!Contains(o))
 					return false;
 			}
 			return true;
@@ -857,7 +876,7 @@ namespace ValdeLor.Collections
 			bool result = false;
 			foreach (object o in c)
 			{
-				if (!_hashtable.Contains(o))
+				if (o != null && !_hashtable.Contains(o))
 				{
 					_hashtable[o] = o;
 					result = true;

@@ -128,11 +128,17 @@ namespace RoseAddIn
 		{
 			MBase m = MElement._mbase;
 			// The repository is held locked while its contents are disposed and reloaded, so no
-			// other user sees it half-built; if dispose or cache throws, Unlock is never reached.
+			// other user sees it half-built; it is unlocked even if dispose or cache throws.
 			m.Lock(- 1);
-			m.dispose();
-			m.cache();
-			m.Unlock();
+			try
+			{
+				m.dispose();
+				m.cache();
+			}
+			finally
+			{
+				m.Unlock();
+			}
 		}
 
 		// this is exernal visible
