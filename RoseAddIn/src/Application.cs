@@ -35,40 +35,34 @@ namespace RoseAddIn
 		// this and the SecurityID are externaly visible
 		public virtual void  OnDeactivate(System.Object roseApplication)
 		{
-			MBase factory = MElement._mbase;
 			// Deactivation is sent with event code 2, the same code onShutdownCallback uses, so
 			// only the "shutdown" description tells the two apart.
-			factory.notify("Rational Rose", 2, "", roseApplication);
+			MElement._mbase.notify("Rational Rose", 2, "", roseApplication);
 		}
 
 		public virtual void  OnNewModel(System.Object roseApplication)
 		{
-			MBase factory = MElement._mbase;
-			factory.notify("Rational Rose", 20, "", roseApplication);
+			MElement._mbase.notify("Rational Rose", 20, "", roseApplication);
 		}
 
 		public virtual void  OnOpenModel(System.Object roseApplication)
 		{
-			MBase factory = MElement._mbase;
-			factory.notify("Rational Rose", 21, "", roseApplication);
+			MElement._mbase.notify("Rational Rose", 21, "", roseApplication);
 		}
 		
 		public virtual void  OnCloseModel(System.Object roseApplication)
 		{
-			MBase factory = MElement._mbase;
-			factory.notify("Rational Rose", 22, "", roseApplication);
+			MElement._mbase.notify("Rational Rose", 22, "", roseApplication);
 		}
 		public virtual void  OnCancelModel(System.Object roseApplication, System.Object unit)
 		{
-			MBase factory = MElement._mbase;
 			// Cancel and save pass null, not the Rose application, so listeners of codes 23 and 24
 			// get no reference.
-			factory.notify("Rational Rose", 23, "", null);
+			MElement._mbase.notify("Rational Rose", 23, "", null);
 		}
 		public virtual void  OnSaveModel(System.Object roseApplication, System.Object unit, bool bInIgnoreSubUnits)
 		{
-			MBase factory = MElement._mbase;
-			factory.notify("Rational Rose", 24, "", null);
+			MElement._mbase.notify("Rational Rose", 24, "", null);
 		}
 		
 		public virtual void  OnNewModelElement(System.Object roseApplication, System.Object item)
@@ -84,8 +78,7 @@ namespace RoseAddIn
 			// if it is not tagged value, then we don't need it
 			if (reason == 122)
 			{
-				MBase factory = MElement._mbase;
-				factory.notify("Rational Rose", 32, "[taggedValues]", item);
+				MElement._mbase.notify("Rational Rose", 32, "[taggedValues]", item);
 			}
 		}
 		public virtual void  OnDeletedModelElement(System.Object roseApplication, System.Object item)
@@ -120,8 +113,7 @@ namespace RoseAddIn
 
 		public virtual void  defineOptions(System.Object roseApplication)
 		{
-			MBase factory = MElement._mbase;
-			factory.optionsDlg();
+			MElement._mbase.optionsDlg();
 		}
 		
 		public virtual void  cache(System.Object roseApplication)
@@ -247,17 +239,15 @@ namespace RoseAddIn
 		// This is externally visible
 		public virtual void  onKeyboardMouseCallback(int code, int key)
 		{
-			MBase factory = MElement._mbase;
-			factory.notify("Rational Rose", code, key.ToString(), _rose);
+			MElement._mbase.notify("Rational Rose", code, key.ToString(), _rose);
 		}
 
 		// This is externally visible
 		public virtual void  onShutdownCallback()
 		{
-			MBase m = MElement._mbase;
 			// Event 2 with "shutdown" is sent while _rose is still set, so listeners still get the
 			// Rose reference.
-			m.notify("Rational Rose", 2, "shutdown", _rose);
+			MElement._mbase.notify("Rational Rose", 2, "shutdown", _rose);
 			_rose = null;
 			_self = null;
 			// Ends the whole process right after the statics are cleared; nothing after this call
