@@ -441,7 +441,7 @@ namespace ValdeLor.Collections
 		/// </summary>
 		public Sequence SubSequence(int fromIndex, int toIndex)
 		{
-			return new Sequence((ICollection)_arrayList.GetRange(fromIndex,toIndex-fromIndex+1));
+			return new Sequence(_arrayList.GetRange(fromIndex,toIndex-fromIndex+1));
 		}
 
 		/// <summary>
