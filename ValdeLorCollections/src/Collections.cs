@@ -876,11 +876,7 @@ namespace ValdeLor.Collections
 			bool result = false;
 			foreach (object o in c)
 			{
-				if (o != null && !_hashtable.Contains(o))
-				{
-					_hashtable[o] = o;
-					result = true;
-				}
+				if (Insert(o)) result = true;
 			}
 			return result;
 		}
