@@ -594,11 +594,7 @@ namespace ValdeLor.Collections
 
 		public override bool Contains (object o)
 		{
-			if (o == null) return false;
-			object c = _hashtable[o];
-			int count = 0;
-			if (c != null) count = (int)c;
-			return count > 0;
+			return Count(o) > 0;
 		}
 
 		public override bool Insert (object o)
